@@ -1,0 +1,9 @@
+namespace PrireTec.Lib.Util.Example
+{
+	public abstract class Generator
+	{
+		protected Generator()
+		{
+		}
+	}
+}
