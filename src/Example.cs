@@ -186,7 +186,9 @@ namespace PrireTec.Lib.Util.Example
 			else if ("String".Equals(typeName))
 				element = ((System.String) "").GetType();
 			
-			return dimension == 0?element:System.Array.CreateInstance(element, new int[dimension]).GetType();
+			for (int d = 0; d < dimension; d++)
+				element = element.MakeArrayType();
+			return element;
 		}
 		
 		/// <param name="v">An array of pair { clsName, dimension(0 for simple types)}
@@ -237,18 +239,17 @@ namespace PrireTec.Lib.Util.Example
 			System.String methodNameCall = "      result = component." + methodName + "( ";
 			code += methodNameCall;
 			code += paramValues[0];
-			code = code + " // " + paramNames[0] + "\n";
+			code = code + (paramNames.Length == 1 ? " );" : ",") + " // " + paramNames[0] + "\n";
 			for (int i = 1; i < paramNames.Length; i++)
 			{
 				for (int j = 0, n = methodNameCall.Length; j < n; j++)
 					code += " ";
 				code += paramValues[i];
 				if (i == paramNames.Length - 1)
-					code = code + " // " + paramNames[i];
+					code = code + " ); // " + paramNames[i] + "\n";
 				else
-					code = code + " // " + paramNames[i] + "\n";
+					code = code + ", // " + paramNames[i] + "\n";
 			}
-			code += " );\n";
 			code += "      // process method result here\n";
 			code += "   }\n";
 			code += "}";

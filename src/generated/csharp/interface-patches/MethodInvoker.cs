@@ -52,7 +52,7 @@ namespace PrireTec.Lib.Util.Example
 					}
 				}
 				else
-					newValues[j] = validate(methodArgTypes[j], values[j]);
+					newValues[j] = Example.box(methodArgTypes[j], values[j]);
 			}
 			// ok, let's invoke the method now
 			return method.Invoke(instance, newValues);
@@ -193,7 +193,7 @@ namespace PrireTec.Lib.Util.Example
 				
 				i = 0;
 				while (i < length)
-					((System.Array) array).SetValue(initArray(cls, (System.String) chunks[i]), i++);
+					((System.Array) array).SetValue(initArray(cls.GetElementType(), (System.String) chunks[i]), i++);
 				
 				return array;
 			}
@@ -219,7 +219,7 @@ namespace PrireTec.Lib.Util.Example
 			
 			SupportClass.Tokenizer st = new SupportClass.Tokenizer(ss, ",");
 			while (st.HasMoreTokens())
-				chunks.Add(validate(cls, st.NextToken()));
+				chunks.Add(Example.box(cls, st.NextToken()));
 			
 			System.Object array = System.Array.CreateInstance(cls, chunks.Count);
 			for (int i = 0; i < chunks.Count; i++)
@@ -264,7 +264,7 @@ namespace PrireTec.Lib.Util.Example
 				if (- 1 != pos)
 				{
 					sb.Append(fName.Substring(0, (pos) - (0)));
-					for (int j = 0; j < lastpos - pos + 1; j++)
+					for (int j = 0; j <= (lastpos - pos) / 2; j++)
 						sb.Append("[]");
 				}
 				else
@@ -286,7 +286,7 @@ namespace PrireTec.Lib.Util.Example
 			if (- 1 != pos)
 			{
 				sb.Append(fName.Substring(0, (pos) - (0)));
-				for (int j = 0; j < lastpos - pos + 1; j++)
+				for (int j = 0; j <= (lastpos - pos) / 2; j++)
 					sb.Append("[]");
 			}
 			else
