@@ -177,6 +177,8 @@ namespace PrireTec.Lib.Util.Example
 				element = System.Type.GetType("System.Int16");
 			else if ("int".Equals(typeName))
 				element = System.Type.GetType("System.Int32");
+			else if ("char".Equals(typeName))
+				element = System.Type.GetType("System.Char");
 			else if ("float".Equals(typeName))
 				element = System.Type.GetType("System.Single");
 			else if ("long".Equals(typeName))
@@ -238,8 +240,10 @@ namespace PrireTec.Lib.Util.Example
 			// write out call to this method	    
 			System.String methodNameCall = "      result = component." + methodName + "( ";
 			code += methodNameCall;
-			code += paramValues[0];
-			code = code + (paramNames.Length == 1 ? " );" : ",") + " // " + paramNames[0] + "\n";
+			if (paramNames.Length == 0)
+				code += ");\n";
+			else
+				code = code + paramValues[0] + (paramNames.Length == 1 ? " );" : ",") + " // " + paramNames[0] + "\n";
 			for (int i = 1; i < paramNames.Length; i++)
 			{
 				for (int j = 0, n = methodNameCall.Length; j < n; j++)
@@ -288,9 +292,9 @@ namespace PrireTec.Lib.Util.Example
 			else if (System.Type.GetType("System.Int16").Equals(cls))
 				return System.Int16.Parse(value_Renamed);
 			else if (System.Type.GetType("System.Single").Equals(cls))
-				return System.Single.Parse(value_Renamed);
+				return System.Single.Parse(value_Renamed, System.Globalization.CultureInfo.InvariantCulture);
 			else if (System.Type.GetType("System.Double").Equals(cls))
-				return System.Double.Parse(value_Renamed);
+				return System.Double.Parse(value_Renamed, System.Globalization.CultureInfo.InvariantCulture);
 			else if (System.Type.GetType("System.Char").Equals(cls))
 				return value_Renamed[0];
 			else if (System.Type.GetType("System.Byte").Equals(cls))

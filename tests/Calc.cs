@@ -38,6 +38,11 @@ namespace PrireTec.Lib.Util.Example.Tests
 			return t;
 		}
 		
+		public int count(char[] letters, char c)
+		{
+			return System.Array.FindAll(letters, letter => letter == c).Length;
+		}
+		
 		public System.String all(bool z, byte b, short s, int i, float f, long l, double d, System.String str)
 		{
 			return z + " " + b + " " + s + " " + i + " " + f + " " + l + " " + d + " " + str;

@@ -59,6 +59,8 @@ namespace PrireTec.Lib.Util.Example.Tests
 			Assert.Equal(20L, mul.Result);
 			Assert.Same(mul.Result, mul.Result);
 			Assert.Equal(1, calc.calls);
+			Assert.Equal(2, calc.example("count", new System.String[] {"char", "1", "char", "0"}, new System.String[] {"letters", "c"},
+				new System.String[] {"{a,b,a}", "a"}, "").Result);
 		}
 		
 		[Fact]
@@ -68,6 +70,18 @@ namespace PrireTec.Lib.Util.Example.Tests
 			Assert.Equal("True 7 -3 12 2.5 9000000000 0.25 text", MethodInvoker.invokeMethod(calc, typeof(Calc).GetMethod("all"),
 				new System.String[] {"true", "7", "-3", "12", "2.5", "9000000000", "0.25", "text"}));
 			Assert.Equal(6L, MethodInvoker.invokeMethod(calc, typeof(Calc).GetMethod("sum"), new System.String[] {"{1,2,3}"}));
+			Assert.Equal(0L, MethodInvoker.invokeMethod(calc, typeof(Calc).GetMethod("sum"), new System.String[] {"{}"}));
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(new double[] {0.25}, MethodInvoker.initSimpleArray(typeof(double), "{0.25}"));
+				Assert.Equal(new float[] {2.5f}, MethodInvoker.initSimpleArray(typeof(float), "{2.5}"));
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
 			Assert.Equal(rows(new int[] {1, 3}, new int[] {2, 4}),
 				MethodInvoker.invokeMethod(calc, typeof(Calc).GetMethod("transpose"), new System.String[] {"{{1,2},{3,4}}"}));
 		}
@@ -80,6 +94,7 @@ namespace PrireTec.Lib.Util.Example.Tests
 			Assert.Throws<System.ArgumentException>(() => MethodInvoker.invokeMethod(new Calc(), sum, new System.String[] {"{1}", "{2}"}));
 			Assert.Throws<System.IndexOutOfRangeException>(() => MethodInvoker.invokeMethod(new Calc(), sum, new System.String[] {"{1,2"}));
 			Assert.Throws<System.IndexOutOfRangeException>(() => MethodInvoker.invokeMethod(new Calc(), transpose, new System.String[] {"{{1,2}{3,4}}"}));
+			Assert.Throws<System.Exception>(() => MethodInvoker.initSimpleArray(typeof(int), "{1,23"));
 		}
 		
 		[Fact]
@@ -106,6 +121,8 @@ namespace PrireTec.Lib.Util.Example.Tests
 				"      // process method result here\n" +
 				"   }\n" +
 				"}", mul.codeSource());
+			Assert.Contains("      result = component.getName( );\n      // process",
+				new Calc().example("getName", new System.String[0], new System.String[0], new System.String[0], "").codeSource());
 		}
 		
 		[Fact]
@@ -128,11 +145,11 @@ namespace PrireTec.Lib.Util.Example.Tests
 			Assert.Equal("b", st.NextToken());
 			Assert.Equal("c", st.NextToken());
 			Assert.False(st.HasMoreTokens());
-			ArrayList list = new ArrayList {1, 2, 3};
+			ArrayList list = new ArrayList {1, 2, 2, 3};
 			Assert.True(SupportClass.VectorSupport.ContainsAll(list, new int[] {3, 1}));
 			Assert.False(SupportClass.VectorSupport.ContainsAll(list, new int[] {1, 4}));
 			Assert.True(SupportClass.VectorSupport.RemoveAll(list, new int[] {2, 9}));
-			Assert.Equal(new object[] {1, 3}, SupportClass.VectorSupport.ToArray(list, new object[2]));
+			Assert.Equal(new object[] {1, 3}, SupportClass.VectorSupport.ToArray(list, new object[0]));
 			StringWriter trace = new StringWriter();
 			try
 			{

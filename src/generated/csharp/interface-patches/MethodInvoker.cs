@@ -204,14 +204,14 @@ namespace PrireTec.Lib.Util.Example
 		public static System.Object initSimpleArray(System.Type cls, System.String s)
 		{
 			
-			if (s[- 1 + s.Length] != '}' && s[0] != '{')
+			if (s[- 1 + s.Length] != '}' || s[0] != '{')
 				// the original string is wrong
 				throw new System.Exception();
 			
 			System.String ss = s.Substring(1, (s.Length - 1) - 1);
 			
 			int length = ss.Length;
-			if (ss[- 1 + ss.Length] == ',' || ss[0] == ',')
+			if (ss.EndsWith(",") || ss.StartsWith(","))
 				// the original string is wrong
 				throw new System.Exception();
 			

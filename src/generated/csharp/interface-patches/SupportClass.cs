@@ -46,7 +46,7 @@ public class SupportClass
 			bool result = false;
 			System.Collections.IEnumerator e = ((System.Collections.IEnumerable) collection).GetEnumerator();
 			while (e.MoveNext())
-				if (arrayList.Contains(e.Current))
+				while (arrayList.Contains(e.Current))
 				{
 					arrayList.Remove(e.Current);
 					result = true;
@@ -62,6 +62,8 @@ public class SupportClass
 		public static System.Object[] ToArray(System.Collections.ArrayList arrayList, System.Object[] objects)
 		{
 			int index = 0;
+			if (objects.Length < arrayList.Count)
+				objects = (System.Object[]) System.Array.CreateInstance(objects.GetType().GetElementType(), arrayList.Count);
 			System.Collections.IEnumerator e;
 			for (e = arrayList.GetEnumerator(); e.MoveNext(); objects[index++] = e.Current)
 				;
