@@ -11,16 +11,16 @@ namespace PrireTec.Lib.Util.Example
 		/// Returns a string array containing the values of a two-dimensional array. Used to prepare an
 		/// array so that it has a better format on display.
 		/// </summary>
-		/// <param name="as_Renamed">
+		/// <param name="arrayString">
 		/// The array converted to string that will be separated into several strings.
 		/// </param>
 		/// <returns>
 		/// An array of strings, each String containing a row (or part of a row) of the given array
 		/// </returns>
-		public static System.String[] beautify2DArray(System.String as_Renamed)
+		public static System.String[] beautify2DArray(System.String arrayString)
 		{
 			System.String delimiter = "}";
-			SupportClass.Tokenizer st = new SupportClass.Tokenizer(as_Renamed, delimiter);
+			SupportClass.Tokenizer st = new SupportClass.Tokenizer(arrayString, delimiter);
 			System.Collections.ArrayList tokenList = new System.Collections.ArrayList();
 
 			while (st.HasMoreTokens())

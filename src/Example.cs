@@ -281,31 +281,31 @@ namespace PrireTec.Lib.Util.Example
 				return false;
 		}
 		
-		internal static System.Object box(System.Type cls, System.String value_Renamed)
+		internal static System.Object box(System.Type cls, System.String value)
 		{
-			if (value_Renamed == null)
+			if (value == null)
 				throw new System.NullReferenceException("");
 			if (System.Type.GetType("System.Int32").Equals(cls))
-				return System.Int32.Parse(value_Renamed);
+				return System.Int32.Parse(value);
 			else if (System.Type.GetType("System.Int64").Equals(cls))
-				return System.Int64.Parse(value_Renamed);
+				return System.Int64.Parse(value);
 			else if (System.Type.GetType("System.Int16").Equals(cls))
-				return System.Int16.Parse(value_Renamed);
+				return System.Int16.Parse(value);
 			else if (System.Type.GetType("System.Single").Equals(cls))
-				return System.Single.Parse(value_Renamed, System.Globalization.CultureInfo.InvariantCulture);
+				return System.Single.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			else if (System.Type.GetType("System.Double").Equals(cls))
-				return System.Double.Parse(value_Renamed, System.Globalization.CultureInfo.InvariantCulture);
+				return System.Double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			else if (System.Type.GetType("System.Char").Equals(cls))
-				return value_Renamed[0];
+				return value[0];
 			else if (System.Type.GetType("System.Byte").Equals(cls))
-				return System.Byte.Parse(value_Renamed);
+				return System.Byte.Parse(value);
 			else if (System.Type.GetType("System.Boolean").Equals(cls))
-				if (value_Renamed.Equals("true"))
+				if (value.Equals("true"))
 					return true;
 				else
 					return false;
 			else if (typeof(System.String).Equals(cls))
-				return value_Renamed;
+				return value;
 			else
 				return null;
 		}

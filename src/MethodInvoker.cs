@@ -58,16 +58,16 @@ namespace PrireTec.Lib.Util.Example
 			return method.Invoke(instance, newValues);
 		}
 		
-		private static System.Object validate(System.Type cls, System.String value_Renamed)
+		private static System.Object validate(System.Type cls, System.String value)
 		{
-			if (value_Renamed == null)
+			if (value == null)
 				throw new System.NullReferenceException("");
 			if (cls.Equals(System.Type.GetType("System.Double")))
-				return System.Double.Parse(value_Renamed);
+				return System.Double.Parse(value);
 			else if (cls.Equals(System.Type.GetType("System.Int32")))
-				return System.Int32.Parse(value_Renamed);
+				return System.Int32.Parse(value);
 			else if (cls.Equals(System.Type.GetType("System.Boolean")))
-				if (value_Renamed.Equals("true"))
+				if (value.Equals("true"))
 					return true;
 				else
 					return false;
