@@ -186,7 +186,7 @@ namespace PrireTec.Lib.Util.Example
 			else if ("double".Equals(typeName))
 				element = System.Type.GetType("System.Double");
 			else if ("String".Equals(typeName))
-				element = ((System.String) "").GetType();
+				element = typeof(System.String);
 			
 			for (int d = 0; d < dimension; d++)
 				element = element.MakeArrayType();
@@ -230,7 +230,7 @@ namespace PrireTec.Lib.Util.Example
 		/// </returns>
 		public System.String codeSource()
 		{
-			System.String name = businessClassInstance.GetType().Name.Substring(1 + businessClassInstance.GetType().Name.LastIndexOf((System.Char) '.'));
+			System.String name = businessClassInstance.GetType().Name.Substring(1 + businessClassInstance.GetType().Name.LastIndexOf('.'));
 			System.String code = "";
 			code = code + "import " + businessClassInstance.GetType().Namespace + ";\n";
 			code = code + "public class " + name + "Client {\n"; 
@@ -257,7 +257,7 @@ namespace PrireTec.Lib.Util.Example
 			code += "      // process method result here\n";
 			code += "   }\n";
 			code += "}";
-			return code.ToString();
+			return code;
 		}
 		internal static bool isPrimitiveType(System.String clsName)
 		{

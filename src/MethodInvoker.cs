@@ -43,8 +43,7 @@ namespace PrireTec.Lib.Util.Example
 				{
 					try
 					{
-						System.Object arr = initArray(methodArgTypes[j].GetElementType(), values[j]);
-						newValues[j] = arr;
+						newValues[j] = initArray(methodArgTypes[j].GetElementType(), values[j]);
 					}
 					catch (System.Exception)
 					{
@@ -81,8 +80,8 @@ namespace PrireTec.Lib.Util.Example
 		{
 			if (s[- 1 + s.Length] != '}' || s[0] != '{')
 				throw new System.Exception();
-			System.String ss = s.Substring(1, (s.Length - 1) - 1);
-			if (- 1 == ss.IndexOf((System.Char) '{') && - 1 == ss.IndexOf((System.Char) '}'))
+			System.String ss = s.Substring(1, s.Length - 2);
+			if (- 1 == ss.IndexOf('{') && - 1 == ss.IndexOf('}'))
 				return initSimpleArray(cls, s);
 			else
 			{
@@ -149,7 +148,7 @@ namespace PrireTec.Lib.Util.Example
 				
 				while (true)
 				{
-					int ibrace = ss.IndexOf((System.Char) '{');
+					int ibrace = ss.IndexOf('{');
 					
 					int pos = ibrace;
 					braceDepth = 0;
@@ -174,9 +173,9 @@ namespace PrireTec.Lib.Util.Example
 					}
 					while (braceDepth != 0);
 					
-					chunks.Add(ss.Substring(ibrace, (pos) - ibrace));
+					chunks.Add(ss.Substring(ibrace, pos - ibrace));
 					if (pos + 1 < ss.Length)
-						ss = ss.Substring(pos + 1, (ss.Length) - (pos + 1));
+						ss = ss.Substring(pos + 1);
 					else
 					{
 						// move on
@@ -208,9 +207,8 @@ namespace PrireTec.Lib.Util.Example
 				// the original string is wrong
 				throw new System.Exception();
 			
-			System.String ss = s.Substring(1, (s.Length - 1) - 1);
+			System.String ss = s.Substring(1, s.Length - 2);
 			
-			int length = ss.Length;
 			if (ss.EndsWith(",") || ss.StartsWith(","))
 				// the original string is wrong
 				throw new System.Exception();
@@ -259,11 +257,11 @@ namespace PrireTec.Lib.Util.Example
 			for (int i = 0; i < clss.Length; i++)
 			{
 				System.String fName = clss[i].FullName;
-				int pos = fName.IndexOf((System.Char) '[');
-				int lastpos = fName.LastIndexOf((System.Char) '[');
+				int pos = fName.IndexOf('[');
+				int lastpos = fName.LastIndexOf('[');
 				if (- 1 != pos)
 				{
-					sb.Append(fName.Substring(0, (pos) - (0)));
+					sb.Append(fName.Substring(0, pos));
 					for (int j = 0; j <= (lastpos - pos) / 2; j++)
 						sb.Append("[]");
 				}
@@ -281,11 +279,11 @@ namespace PrireTec.Lib.Util.Example
 		{
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			System.String fName = cls.FullName;
-			int pos = fName.IndexOf((System.Char) '[');
-			int lastpos = fName.LastIndexOf((System.Char) '[');
+			int pos = fName.IndexOf('[');
+			int lastpos = fName.LastIndexOf('[');
 			if (- 1 != pos)
 			{
-				sb.Append(fName.Substring(0, (pos) - (0)));
+				sb.Append(fName.Substring(0, pos));
 				for (int j = 0; j <= (lastpos - pos) / 2; j++)
 					sb.Append("[]");
 			}

@@ -29,7 +29,7 @@ public class SupportClass
 		public static bool ContainsAll(System.Collections.ArrayList arrayList, System.Collections.ICollection collection)
 		{
 			bool result = true;
-			System.Collections.IEnumerator e = ((System.Collections.IEnumerable) collection).GetEnumerator();
+			System.Collections.IEnumerator e = collection.GetEnumerator();
 			while (e.MoveNext())
 				if (!arrayList.Contains(e.Current))
 					result = false;
@@ -44,7 +44,7 @@ public class SupportClass
 		public static bool RemoveAll(System.Collections.ArrayList arrayList, System.Collections.ICollection collection)
 		{
 			bool result = false;
-			System.Collections.IEnumerator e = ((System.Collections.IEnumerable) collection).GetEnumerator();
+			System.Collections.IEnumerator e = collection.GetEnumerator();
 			while (e.MoveNext())
 				while (arrayList.Contains(e.Current))
 				{
