@@ -8,7 +8,7 @@ namespace PrireTec.Lib.Util.Example
 {
 	public class MethodInvoker
 	{
-		#region yes, methods follow...
+		#region Methods
 
 		/// <summary>
 		/// Invokes a method on an instance with some parameters values, that can
